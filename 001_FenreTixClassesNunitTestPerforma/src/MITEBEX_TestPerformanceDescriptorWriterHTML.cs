@@ -54,8 +54,11 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             // does not exist if the transform throws.
             File.Delete(htmlFileName);
             // The transform reads the whole XML history, so under Append the HTML shows every
-            // recorded run.
-            myXslTransform.Transform(xmlFileName, htmlFileName);
+            // recorded run. The XML is read as a file, not as a URI, so a folder name holding a
+            // backslash is kept where the separator is '/'.
+            XmlReader xmlReader = XmlReader.Create(new StringReader(File.ReadAllText(xmlFileName)));
+            using (XmlWriter htmlWriter = XmlWriter.Create(htmlFileName, myXslTransform.OutputSettings))
+                myXslTransform.Transform(xmlReader, htmlWriter);
             return htmlFileName;
         }
 

@@ -160,13 +160,15 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 
 
         /// <summary>
-        /// Gets a filename from a given assembly cosebase. Specifically removes the Uri scheme and replaces the forwards slashes with backslashes.
+        /// Gets a filename from a given assembly cosebase. Specifically removes the Uri scheme and, on Windows, replaces the forwards slashes with backslashes.
         /// </summary>
         /// <param name="assemblyCodeBase">The codebase of the Assembly</param>
         /// <returns>A string containing the filename of the assembly. Null if the inpiut String is null</returns>
         public static string GetFileNameFromCodeBase(string assemblyCodeBase)
         {
             if (assemblyCodeBase == null) return null;
+            // Where the separator is '/', the local path keeps its leading '/' and its slashes.
+            if (Path.DirectorySeparatorChar == '/') return assemblyCodeBase.Replace("file://", "");
             return assemblyCodeBase.Replace("file:///", "").Replace("/", @"\");
         }
         #endregion

@@ -248,9 +248,9 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 		public void OutputTargetIdentificationFormat()
 		{
 			MITEBEX_TestPerformanceRecorderAttribute tra = GetNewInstance();
-			// When unset, the identification format defaults to TargetKindName.
-			Assert.AreEqual(MITEBEX_TestPerformanceTargetIdentificationFormat.TargetKindName, tra.OutputTargetIdentificationFormat);
-			MITEBEX_TestPerformanceTargetIdentificationFormat newValue = MITEBEX_TestPerformanceTargetIdentificationFormat.FireAndForget;
+			// When unset, the identification format defaults to ClassFullNameAndMethodName.
+			Assert.AreEqual(MITEBEX_TestPerformanceTargetIdentificationFormat.ClassFullNameAndMethodName, tra.OutputTargetIdentificationFormat);
+			MITEBEX_TestPerformanceTargetIdentificationFormat newValue = MITEBEX_TestPerformanceTargetIdentificationFormat.MethodName;
 			tra.OutputTargetIdentificationFormat = newValue;
 			Assert.AreEqual(newValue, tra.OutputTargetIdentificationFormat);
 		}
