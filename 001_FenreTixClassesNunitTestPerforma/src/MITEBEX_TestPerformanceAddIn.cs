@@ -46,9 +46,8 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             // attribute's flags, so a new format needs both a new flag bit and an entry here.
             _writers.Add(MITEBEX_TestPerformanceTargetFormat.Xml, new MITEBEX_TestPerformanceDescriptorWriterXml());
             _writers.Add(MITEBEX_TestPerformanceTargetFormat.Csv, new MITEBEX_TestPerformanceDescriptorWriterCsv());
-            // Html is added after Xml, but dictionary order is not guaranteed. The HTML writer
-            // writes the XML itself, so when both are selected the XML file is written twice per
-            // run. Under Append that records the run twice.
+            // The HTML writer writes the XML itself, so TestFinished skips the XML writer when Html
+            // is selected, and each run is recorded once.
             _writers.Add(MITEBEX_TestPerformanceTargetFormat.Html, new MITEBEX_TestPerformanceDescriptorWriterHTML());
         }
 
@@ -310,11 +309,14 @@ namespace FenreTix.Classes.Nunit.TestPerformance
                             // The end time is taken before writing, so file I/O is not counted in
                             // the elapsed time.
                             td.EndTime = DateTime.Now;
+                            var formats = td.TestMethodAttribute.OutputTargetFormat;
+                            if ((formats & MITEBEX_TestPerformanceTargetFormat.Html) == MITEBEX_TestPerformanceTargetFormat.Html)
+                                formats &= ~MITEBEX_TestPerformanceTargetFormat.Xml;
                             foreach (var writer in _writers)
                             {
                                 // Checks whether the writer's flag is present in the attribute's
                                 // combined flags.
-                                if ((td.TestMethodAttribute.OutputTargetFormat & writer.Key) == writer.Key)
+                                if ((formats & writer.Key) == writer.Key)
                                 {
                                     // An exception from a writer escapes to the runner. It also
                                     // skips the removal below and the remaining writers.

@@ -76,9 +76,9 @@ namespace FenreTix.Classes.Nunit.TestPerformance
                     case MITEBEX_TestPerformanceTargetWriteMode.Append:
                         var appendDom = new XmlDocument();
                         // A null resolver stops Load from fetching any external DTD or entity
-                        // named in the existing file.
+                        // named in the existing file. The file is read as a file, not as a URI.
                         appendDom.XmlResolver = null;
-                        appendDom.Load(xmlFileName);
+                        appendDom.LoadXml(File.ReadAllText(xmlFileName));
                         // ImportNode is needed because the new node belongs to the other document.
                         // The existing root attributes are kept, not refreshed from the current
                         // descriptor.

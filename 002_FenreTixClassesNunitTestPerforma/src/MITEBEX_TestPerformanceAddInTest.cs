@@ -3,7 +3,9 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 	#region Namespaces
 
 	using System;
+	using System.IO;
 	using System.Reflection;
+	using System.Text.RegularExpressions;
 
 	using NUnit.Core;
 	using NUnit.Core.Extensibility;
@@ -358,6 +360,41 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 			addin.TestFinished(result);
 			addin.SuiteFinished(result);
 			addin.RunFinished(result);
+		}
+
+		/// <summary>
+		/// Drives the add-in as the runner does for this method, marked with Xml, Csv and Html in
+		/// Append mode: starting from no files, one run must leave one record in each file.
+		/// </summary>
+		[Test,
+		MITEBEX_TestPerformanceRecorderAttribute(
+			OutputTargetWriteMode=MITEBEX_TestPerformanceTargetWriteMode.Append,
+			OutputTargetFormat=MITEBEX_TestPerformanceTargetFormat.Xml | MITEBEX_TestPerformanceTargetFormat.Csv | MITEBEX_TestPerformanceTargetFormat.Html,
+			OutputTarget=TEST_OutputTarget
+			)
+		]
+		public void Test_RecordsEachRunOnce()
+		{
+			MITEBEX_TestPerformanceDescriptor descriptor = new MITEBEX_TestPerformanceDescriptor((MethodInfo)MethodInfo.GetCurrentMethod());
+			string xmlFileName = MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, "xml");
+			string csvFileName = MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, "csv");
+			string htmlFileName = MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, "html");
+			File.Delete(xmlFileName);
+			File.Delete(csvFileName);
+			File.Delete(htmlFileName);
+			MITEBEX_TestPerformanceAddIn addin = GetNewInstance();
+			addin.RunStarted(MITEBEX_TestPerformanceUtils.GetFileNameFromCodeBase(GetType().Assembly.CodeBase), 1);
+			TestName tn = new TestName();
+			tn.FullName = GetType().FullName + ".Test_RecordsEachRunOnce";
+			addin.TestStarted(tn);
+			TestResult result = new TestResult(tn);
+			result.Success();
+			addin.TestFinished(result);
+			Assert.AreEqual(1, Regex.Matches(File.ReadAllText(xmlFileName), "<testExecution>").Count);
+			// The header and one row
+			Assert.AreEqual(2, File.ReadAllLines(csvFileName).Length);
+			// The header row and one row
+			Assert.AreEqual(2, Regex.Matches(File.ReadAllText(htmlFileName), "<tr>").Count);
 		}
 		#endregion
 
