@@ -119,7 +119,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 		#region Protected constants fields
 
 		/// <summary>
-		/// Meant as how many writes an append test makes.
+		/// How many writes an append test makes.
 		/// </summary>
 		protected const int TEST_REPEAT_APPEND_COUNT = 10;
 
@@ -164,11 +164,25 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 		}
 
 		/// <summary>
-		/// Only sleeps; it makes no write and asserts nothing about the target file.
+		/// Writes the descriptor TEST_REPEAT_APPEND_COUNT times, starting from no file; each write
+		/// must keep the earlier ones, so the target file grows every time.
 		/// </summary>
 		protected void TestAppend(MethodInfo mi)
 		{
+			MITEBEX_TestPerformanceDescriptor tpd = new MITEBEX_TestPerformanceDescriptor(mi);
 			RandomSleep();
+			tpd.EndTime = DateTime.Now;
+			MITEBEX_TestPerformanceDescriptorWriter writer = GetWriter();
+			string fullName = MITEBEX_TestPerformanceUtils.GetTargetFileName(tpd, writer.FileExtension);
+			System.IO.File.Delete(fullName);
+			long length = 0;
+			for (int i = 0; i < TEST_REPEAT_APPEND_COUNT; i++)
+			{
+				writer.Write(tpd);
+				long newLength = new System.IO.FileInfo(fullName).Length;
+				Assert.Greater(newLength, length);
+				length = newLength;
+			}
 		}
 
 		#endregion

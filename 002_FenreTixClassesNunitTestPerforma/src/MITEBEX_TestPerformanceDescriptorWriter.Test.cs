@@ -41,7 +41,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 
 
 		/// <summary>
-		/// Append mode for Html; this runs TestAppend, which checks no file.
+		/// Append mode for Html; the page is made from the whole XML history, so it grows too.
 		/// </summary>
 		[
 		Test,
@@ -329,7 +329,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 		}
 
 		/// <summary>
-		/// Csv append; like the other append tests it goes through TestAppend and checks no output.
+		/// Csv append; like the other append tests it goes through TestAppend.
 		/// </summary>
 		[
 		Test,
