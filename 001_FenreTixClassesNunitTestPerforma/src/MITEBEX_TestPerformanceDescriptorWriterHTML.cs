@@ -51,7 +51,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             myXslTransform.Load(xslt);
             string htmlFileName = MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, FileExtension);
             // Deleting first keeps an earlier HTML file from outliving the transform. The file
-            // does not exist if the transform throws.
+            // does not exist if reading the XML throws.
             File.Delete(htmlFileName);
             // The transform reads the whole XML history, so under Append the HTML shows every
             // recorded run. The XML is read as a file, not as a URI, so a folder name holding a

@@ -75,7 +75,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
                 {
                     case MITEBEX_TestPerformanceTargetWriteMode.Append:
                         var appendDom = new XmlDocument();
-                        // A null resolver stops Load from fetching any external DTD or entity
+                        // A null resolver stops LoadXml from fetching any external DTD or entity
                         // named in the existing file. The file is read as a file, not as a URI.
                         appendDom.XmlResolver = null;
                         appendDom.LoadXml(File.ReadAllText(xmlFileName));

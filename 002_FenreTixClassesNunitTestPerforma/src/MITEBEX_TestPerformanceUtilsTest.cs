@@ -5,8 +5,6 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 
 	using System.IO;
 
-	using System.Reflection;
-
 	using NUnit.Framework;
 
 	#endregion
