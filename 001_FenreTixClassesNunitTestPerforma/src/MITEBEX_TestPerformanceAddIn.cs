@@ -309,6 +309,10 @@ namespace FenreTix.Classes.Nunit.TestPerformance
                             // The end time is taken before writing, so file I/O is not counted in
                             // the elapsed time.
                             td.EndTime = DateTime.Now;
+                            // Removal is by method name, so it drops the first matching entry, the
+                            // same one GetItem returned. It comes before the writers, so a writer
+                            // that throws leaves no stale entry for a later run.
+                            _runningTests.Remove(mi);
                             var formats = td.TestMethodAttribute.OutputTargetFormat;
                             if ((formats & MITEBEX_TestPerformanceTargetFormat.Html) == MITEBEX_TestPerformanceTargetFormat.Html)
                                 formats &= ~MITEBEX_TestPerformanceTargetFormat.Xml;
@@ -318,16 +322,21 @@ namespace FenreTix.Classes.Nunit.TestPerformance
                                 // combined flags.
                                 if ((formats & writer.Key) == writer.Key)
                                 {
-                                    // An exception from a writer escapes to the runner. It also
-                                    // skips the removal below and the remaining writers.
+                                    // An exception from a writer escapes to the runner and
+                                    // skips the remaining writers.
                                     writer.Value.Write(td);
                                 }
                             }
-                            // Removal is by method name, so it drops the first matching entry, the
-                            // same one GetItem returned.
-                            _runningTests.Remove(mi);
                         }
                     }
+                }
+                else
+                {
+                    // A test started but not executed, such as an ignored one, drops its running
+                    // descriptor, so a later run does not take its start time.
+                    var mi = MITEBEX_TestPerformanceUtils.GetMethodInfo(result.FullName, _assembliesCache);
+                    if (mi != null)
+                        _runningTests.Remove(mi);
                 }
             }
             else

@@ -51,13 +51,13 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             // always are.
             csv.Append(Environment.NewLine);
             //StartDateTime
-            csv.Append(descriptor.StartTime.ToString(dtfi.RFC1123Pattern));
+            csv.Append(descriptor.StartTime.ToUniversalTime().ToString(dtfi.RFC1123Pattern));
             csv.Append(_separator);
             //StartDateTime ticks
             csv.Append(descriptor.StartTime.Ticks.ToString());
             csv.Append(_separator);
             //Test end date time
-            csv.Append(descriptor.EndTime.ToString(dtfi.RFC1123Pattern));
+            csv.Append(descriptor.EndTime.ToUniversalTime().ToString(dtfi.RFC1123Pattern));
             csv.Append(_separator);
             //EndDateTime ticks
             csv.Append(descriptor.EndTime.Ticks.ToString());

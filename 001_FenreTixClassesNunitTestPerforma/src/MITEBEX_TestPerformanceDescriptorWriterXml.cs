@@ -57,11 +57,11 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             //Write details
             DateTimeFormatInfo dtfi = new DateTimeFormatInfo();
             //StartDateTime
-            WriteTestProperty(dom, testExecEl, "start", descriptor.StartTime.ToString(dtfi.RFC1123Pattern));
+            WriteTestProperty(dom, testExecEl, "start", descriptor.StartTime.ToUniversalTime().ToString(dtfi.RFC1123Pattern));
             //StartDateTime ticks
             WriteTestProperty(dom, testExecEl, "startTicks", descriptor.StartTime.Ticks.ToString());
             //EndDateTime
-            WriteTestProperty(dom, testExecEl, "end", descriptor.EndTime.ToString(dtfi.RFC1123Pattern));
+            WriteTestProperty(dom, testExecEl, "end", descriptor.EndTime.ToUniversalTime().ToString(dtfi.RFC1123Pattern));
             //EndDateTime ticks
             WriteTestProperty(dom, testExecEl, "endTicks", descriptor.EndTime.Ticks.ToString());
             //Elapsed time
