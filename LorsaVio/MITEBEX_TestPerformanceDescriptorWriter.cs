@@ -4,7 +4,7 @@ using System.Xml.XPath;
 namespace FenreTix.Classes.Nunit.TestPerformance
 {
     /// <summary>
-    /// Abstract class for a class that can write MITEBEX_TestPepformanceDescriptor description
+    /// Abstract class for a class that can write MITEBEX_TestPerformanceDescriptor description
     /// </summary>
     public abstract class MITEBEX_TestPerformanceDescriptorWriter
     {
@@ -12,7 +12,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
         /// <summary>
         /// Abstract method to be implemented
         /// </summary>
-        /// <param name="descriptor">The MITEBEX_TestPepformanceDescriptor to be described</param>
+        /// <param name="descriptor">The MITEBEX_TestPerformanceDescriptor to be described</param>
         /// <returns>A string representing the file path where the description of 
         /// the descriptor has been written.</returns>
         public abstract string Write(MITEBEX_TestPerformanceDescriptor descriptor);

@@ -7,7 +7,7 @@ using System.Globalization;
 namespace FenreTix.Classes.Nunit.TestPerformance
 {
     /// <summary>
-    /// Represents a class that can write MITEBEX_TestPepformanceDescriptor description as a Csv (comma separeted values) file
+    /// Represents a class that can write MITEBEX_TestPerformanceDescriptor description as a Csv (comma separeted values) file
     /// </summary>
     public class MITEBEX_TestPerformanceDescriptorWriterCsv : MITEBEX_TestPerformanceDescriptorWriter
     {
@@ -36,7 +36,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
         /// <summary>
         /// Writes the content of a MITEBEX_TestPerformanceDescriptor object describing its file in Csv format
         /// </summary>
-        /// <param name="descriptor">The MITEBEX_TestPepformanceDescriptor to be described</param>
+        /// <param name="descriptor">The MITEBEX_TestPerformanceDescriptor to be described</param>
         /// <returns>A string representing the csv file path</returns>
         public override string Write(MITEBEX_TestPerformanceDescriptor descriptor)
         {

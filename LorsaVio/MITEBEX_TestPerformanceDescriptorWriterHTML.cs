@@ -7,7 +7,7 @@ using LorsaVio.Properties;
 namespace FenreTix.Classes.Nunit.TestPerformance
 {
     /// <summary>
-    /// Represents a class that can write MITEBEX_TestPepformanceDescriptor description as an HTML file
+    /// Represents a class that can write MITEBEX_TestPerformanceDescriptor description as an HTML file
     /// </summary>
     public class MITEBEX_TestPerformanceDescriptorWriterHTML : MITEBEX_TestPerformanceDescriptorWriter
     {
@@ -34,7 +34,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
         /// <summary>
         /// Writes the content of a MITEBEX_TestPerformanceDescriptor object describing its file in HTML format
         /// </summary>
-        /// <param name="descriptor">The MITEBEX_TestPepformanceDescriptor to be described</param>
+        /// <param name="descriptor">The MITEBEX_TestPerformanceDescriptor to be described</param>
         /// <returns>A string representing the HTML file path</returns>
         public override string Write(MITEBEX_TestPerformanceDescriptor descriptor)
         {

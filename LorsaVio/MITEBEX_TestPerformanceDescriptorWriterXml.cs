@@ -7,7 +7,7 @@ using System.IO;
 namespace FenreTix.Classes.Nunit.TestPerformance
 {
     /// <summary>
-    /// Represents a class that can write MITEBEX_TestPepformanceDescriptor description as an Xml file
+    /// Represents a class that can write MITEBEX_TestPerformanceDescriptor description as an Xml file
     /// </summary>
     public class MITEBEX_TestPerformanceDescriptorWriterXml : MITEBEX_TestPerformanceDescriptorWriter
     {
@@ -28,7 +28,7 @@ namespace FenreTix.Classes.Nunit.TestPerformance
         /// <summary>
         /// Writes the content of a MITEBEX_TestPerformanceDescriptor object describing its file in Xml format
         /// </summary>
-        /// <param name="descriptor">The MITEBEX_TestPepformanceDescriptor to be described</param>
+        /// <param name="descriptor">The MITEBEX_TestPerformanceDescriptor to be described</param>
         /// <returns>A string representing the Xml file path</returns>
         public override string Write(MITEBEX_TestPerformanceDescriptor descriptor)
         {
