@@ -184,10 +184,10 @@ namespace FenreTix.Classes.Nunit.TestPerformance
 		[Test]
 		public void Allocation_Null_NotNull()
 		{
-			string test_description = "Test description";
-			MITEBEX_TestPerformanceRecorderAttribute tra = new MITEBEX_TestPerformanceRecorderAttribute(null, test_description);
+			string testDescription = "Test description";
+			MITEBEX_TestPerformanceRecorderAttribute tra = new MITEBEX_TestPerformanceRecorderAttribute(null, testDescription);
 			Assert.IsNull(tra.TestName);
-			Assert.AreEqual(test_description, tra.TestDescription);
+			Assert.AreEqual(testDescription, tra.TestDescription);
 		}
 
 		[Test]

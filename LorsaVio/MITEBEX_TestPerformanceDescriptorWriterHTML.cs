@@ -71,10 +71,10 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             // The name must match the embedded resource's manifest name exactly. If it does not,
             // GetManifestResourceStream returns null and the StreamReader constructor throws.
             TextReader txtReader = new StreamReader(asm.GetManifestResourceStream("LorsaVio.FenreTix.Resources.NUnit.TestPerformance.MITEBEX_TestPerformanceDescriptorWriterHTML.xsl"));
-            string allContentSlt = txtReader.ReadToEnd();
+            string styleSheetContent = txtReader.ReadToEnd();
             // The reader is not closed if ReadToEnd throws.
             txtReader.Close();
-            return allContentSlt;
+            return styleSheetContent;
         }
         #endregion
     }

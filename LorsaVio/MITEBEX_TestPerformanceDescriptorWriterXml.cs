@@ -112,17 +112,16 @@ namespace FenreTix.Classes.Nunit.TestPerformance
         {
             // This is the same path the HTML writer transforms from, so both always agree on which
             // XML file backs the HTML.
-            string xmlFileName = MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, FileExtension);
-            return xmlFileName;
+            return MITEBEX_TestPerformanceUtils.GetTargetFileName(descriptor, FileExtension);
         }
         #endregion
         #region Private methods
 
-        private static void WriteTestProperty(XmlDocument dom, XmlElement testSessionEl, string nodeName, string value)
+        private static void WriteTestProperty(XmlDocument dom, XmlElement testExecEl, string nodeName, string value)
         {
-            XmlElement enNode = dom.CreateElement(nodeName);
-            enNode.InnerText = value;
-            testSessionEl.AppendChild(enNode);
+            XmlElement propertyEl = dom.CreateElement(nodeName);
+            propertyEl.InnerText = value;
+            testExecEl.AppendChild(propertyEl);
         }
         #endregion
     }

@@ -113,10 +113,8 @@ namespace FenreTix.Classes.Nunit.TestPerformance
             }
             // Example: folder C:\out, class A.B.C, method Run and extension xml give
             // C:\out\A.B.C.Run.xml.
-            string xmlFileName = System.IO.Path.Combine(targetFolderName, targetId + "." + fileExtension);
-            //Creates
-            var fileInfo = new FileInfo(xmlFileName);
-            return fileInfo.FullName;
+            string targetFileName = System.IO.Path.Combine(targetFolderName, targetId + "." + fileExtension);
+            return new FileInfo(targetFileName).FullName;
         }
 
         /// <summary>
